@@ -16,15 +16,13 @@ namespace Dalrazo.Bd
       // blocks.
       System.Data.IDbConnection conexion = p_transaccion.Connection;
       __DAME_EMPOBSER_VV llamada;
-      string resultado;
       // Creating the call and running it are wrapped separately, yet both failures surface as
       // DalrazoException carrying the routine name, so callers cannot tell setup errors from
       // execution errors except by the inner exception.
       try { llamada = Funcion.Crear<__DAME_EMPOBSER_VV>(conexion, _p_config); }
       catch (Exception e) { throw new Llamadas.DalrazoException(e.Message, "GGOBSER_TCH_PKG.DAME_EMPOBSER", e); }
-      try { resultado = llamada(p_transaccion, p_empgrupo_cod, p_emp_cod); }
+      try { return llamada(p_transaccion, p_empgrupo_cod, p_emp_cod); }
       catch (Exception e) { throw new Llamadas.DalrazoException(e.Message, "GGOBSER_TCH_PKG.DAME_EMPOBSER", e); }
-      return resultado;
     }
     
 
@@ -39,14 +37,12 @@ namespace Dalrazo.Bd
     {
       System.Data.IDbConnection conexion = p_transaccion.Connection;
       __DAME_LISTADO_EMPOBSER_VVVV llamada;
-      global::System.Collections.Generic.IEnumerable<Ggobser_tch_pkg.IDAME_LISTADO_EMPOBSER> resultado;
       try { llamada = Funcion.Crear<__DAME_LISTADO_EMPOBSER_VVVV>(conexion, _p_config); }
       catch (Exception e) { throw new Llamadas.DalrazoException(e.Message, "GGOBSER_TCH_PKG.DAME_LISTADO_EMPOBSER", e); }
       // The sequence is returned as produced by the delegate; if it is lazy, errors raised while
       // enumerating escape the wrapping.
-      try { resultado = llamada(p_transaccion, p_empgrupo_cod, p_emp_cod, p_tip_vca, p_opciones); }
+      try { return llamada(p_transaccion, p_empgrupo_cod, p_emp_cod, p_tip_vca, p_opciones); }
       catch (Exception e) { throw new Llamadas.DalrazoException(e.Message, "GGOBSER_TCH_PKG.DAME_LISTADO_EMPOBSER", e); }
-      return resultado;
     }
     
     
